@@ -1,0 +1,53 @@
+using DiskCardGame;
+using HarmonyLib;
+using System;
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace VerminTribe.Patchers
+{
+    internal class RodentTribeChoicePatches
+    {
+        public static Texture LoadTextureFromResource(byte[] imgBytes)
+        {
+            Texture2D texture = new Texture2D(2, 2);
+
+            ImageConversion.LoadImage(texture, imgBytes);
+            texture.filterMode = FilterMode.Point;
+
+            return texture;
+        }
+
+        [HarmonyPatch(typeof(Part1CardChoiceGenerator), "GenerateTribeChoices")]
+        public class Part1CardChoiceGenerator_GenerateTribeChoices
+        {
+            [HarmonyPostfix]
+            public static void Postfix(ref List<CardChoice> __result, int randomSeed)
+            {
+                int num = SeededRandom.Range(1, 6, randomSeed);
+                if (num == 1)
+                {
+                    List<Tribe> list = new List<Tribe>(RunState.CurrentMapRegion.dominantTribes);
+                    while (list.Count > 2)
+                    {
+                        list.RemoveAt(SeededRandom.Range(0, list.Count, randomSeed++));
+                    }
+                    list.Add(Tribe.Squirrel);
+                    List<CardChoice> list2 = new List<CardChoice>();
+                    foreach (Tribe tribe in CustomList.Randomize<Tribe>(list))
+                    {
+                        list2.Add(new CardChoice
+                        {
+                            tribe = tribe
+                        });
+                    }
+                    __result = list2;
+                }
+            }
+        }
+        [HarmonyPatch(typeof(CardSingleChoicesSequencer), "GetCardbackTexture")]
+        public class CardSingleChoicesSequencer_GetCardbackTexture
+        {
+        }
+    }
+}
