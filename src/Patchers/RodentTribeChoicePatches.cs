@@ -48,6 +48,14 @@ namespace VerminTribe.Patchers
         [HarmonyPatch(typeof(CardSingleChoicesSequencer), "GetCardbackTexture")]
         public class CardSingleChoicesSequencer_GetCardbackTexture
         {
+            [HarmonyPostfix]
+            public static void Postfix(ref Texture __result, CardChoice choice)
+            {
+                if (choice.tribe == Tribe.Squirrel)
+                {
+                    __result = LoadTextureFromResource(VerminTribe.Resources.Artwork.tribeicon_squirrel_reward);
+                }
+            }
         }
     }
 }
