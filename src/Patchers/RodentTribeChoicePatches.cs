@@ -3,6 +3,7 @@ using HarmonyLib;
 using System;
 using System.Collections.Generic;
 using UnityEngine;
+using VerminTribe.Resources;
 
 namespace VerminTribe.Patchers
 {
@@ -53,7 +54,7 @@ namespace VerminTribe.Patchers
             {
                 if (choice.tribe == Tribe.Squirrel)
                 {
-                    __result = LoadTextureFromResource(VerminTribe.Resources.Artwork.tribeicon_squirrel_reward);
+                    __result = LoadTextureFromResource(Artwork.tribeicon_squirrel_reward);
                 }
             }
         }

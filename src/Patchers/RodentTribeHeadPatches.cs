@@ -10,8 +10,8 @@ namespace VerminTribe.Patchers
     {
         public static float Yposition = 0.5f;
         public static float Xposition = 0.5f;
-        public static float pixelPerUnity = 100.0f;
-        public static Vector2 vector = new Vector2(Xposition, Yposition);
+        public static float pixelsPerUnit = 100.0f;
+        public static Vector2 pivot = new Vector2(Xposition, Yposition);
 
         public static Sprite LoadSpriteFromResource(byte[] imgBytes)
         {
@@ -20,9 +20,7 @@ namespace VerminTribe.Patchers
             ImageConversion.LoadImage(texture, imgBytes);
             texture.filterMode = FilterMode.Point;
 
-            Sprite returnVal = Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), vector, pixelPerUnity);
-
-            return returnVal;
+            return Sprite.Create(texture, new Rect(0.0f, 0.0f, texture.width, texture.height), pivot, pixelsPerUnit);
         }
 
         [HarmonyPatch(typeof(CardDisplayer3D), "UpdateTribeIcon")]
@@ -39,20 +37,18 @@ namespace VerminTribe.Patchers
                 {
                     if (info.IsOfTribe((Tribe)i))
                     {
-                        foreach (SpriteRenderer spriteRenderer2 in __instance.tribeIconRenderers)
+                        foreach (SpriteRenderer spriteRenderer in __instance.tribeIconRenderers)
                         {
-                            if (spriteRenderer2.sprite == null)
+                            if (spriteRenderer.sprite == null)
                             {
-                                SpriteRenderer spriteRenderer3 = spriteRenderer2;
-                                string text = "Art/Cards/TribeIcons/tribeicon_";
                                 Tribe tribe = (Tribe)i;
                                 if (tribe == Tribe.Squirrel)
                                 {
-                                    spriteRenderer3.sprite = LoadSpriteFromResource(VerminTribe.Resources.Artwork.tribeicon_squirrel);
+                                    spriteRenderer.sprite = LoadSpriteFromResource(Artwork.tribeicon_squirrel);
                                 }
                                 else
                                 {
-                                    spriteRenderer3.sprite = ResourceBank.Get<Sprite>(text + tribe.ToString().ToLowerInvariant());
+                                    spriteRenderer.sprite = ResourceBank.Get<Sprite>("Art/Cards/TribeIcons/tribeicon_" + tribe.ToString().ToLowerInvariant());
                                 }
                                 break;
                             }
