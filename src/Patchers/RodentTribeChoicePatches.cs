@@ -25,24 +25,24 @@ namespace VerminTribe.Patchers
             [HarmonyPostfix]
             public static void Postfix(ref List<CardChoice> __result, int randomSeed)
             {
-                int num = SeededRandom.Range(1, 6, randomSeed);
-                if (num == 1)
+                int roll = SeededRandom.Range(1, 6, randomSeed);
+                if (roll == 1)
                 {
-                    List<Tribe> list = new List<Tribe>(RunState.CurrentMapRegion.dominantTribes);
-                    while (list.Count > 2)
+                    List<Tribe> tribes = new List<Tribe>(RunState.CurrentMapRegion.dominantTribes);
+                    while (tribes.Count > 2)
                     {
-                        list.RemoveAt(SeededRandom.Range(0, list.Count, randomSeed++));
+                        tribes.RemoveAt(SeededRandom.Range(0, tribes.Count, randomSeed++));
                     }
-                    list.Add(Tribe.Squirrel);
-                    List<CardChoice> list2 = new List<CardChoice>();
-                    foreach (Tribe tribe in CustomList.Randomize<Tribe>(list))
+                    tribes.Add(Tribe.Squirrel);
+                    List<CardChoice> choices = new List<CardChoice>();
+                    foreach (Tribe tribe in CustomList.Randomize<Tribe>(tribes))
                     {
-                        list2.Add(new CardChoice
+                        choices.Add(new CardChoice
                         {
                             tribe = tribe
                         });
                     }
-                    __result = list2;
+                    __result = choices;
                 }
             }
         }

@@ -91,7 +91,7 @@ namespace VerminTribe.Patchers
             [HarmonyPrefix]
             public static bool Prefix(BuildTotemNodeData nodeData, int randomSeed, ref List<ItemData> __result)
             {
-                List<Tribe> list = new List<Tribe>
+                List<Tribe> tribes = new List<Tribe>
                 {
                     Tribe.Bird,
                     Tribe.Canine,
@@ -102,75 +102,75 @@ namespace VerminTribe.Patchers
 
                 if (StoryEventsData.EventCompleted(StoryEvent.TutorialRunCompleted) || Plugin.configSquirrelInKCM.Value == true)
                 {
-                    list.Add(Tribe.Squirrel);
+                    tribes.Add(Tribe.Squirrel);
                 }
 
                 foreach (Tribe tribe in RunState.Run.totemTops)
                 {
-                    list.Remove(tribe);
+                    tribes.Remove(tribe);
                 }
-                List<Ability> list2 = new List<Ability>(ProgressionData.Data.learnedAbilities);
-                list2.RemoveAll(delegate (Ability x)
+                List<Ability> abilities = new List<Ability>(ProgressionData.Data.learnedAbilities);
+                abilities.RemoveAll(delegate (Ability x)
                 {
                     return RunState.Run.totemBottoms.Contains(x) || !AbilitiesUtil.GetInfo(x).metaCategories.Contains(AbilityMetaCategory.Part1Modular);
                 });
-                int num = 0;
+                int topCount = 0;
                 if (!ProgressionData.LearnedMechanic(MechanicsConcept.Tutorial_Totems))
                 {
                     if (RunState.Run.totemBottoms.Count > 0)
                     {
-                        num = 3;
+                        topCount = 3;
                     }
                 }
                 else
                 {
-                    num = SeededRandom.Range(1, 3, randomSeed++);
+                    topCount = SeededRandom.Range(1, 3, randomSeed++);
                     if (RunState.Run.totemTops.Count == 0)
                     {
-                        num = 2;
+                        topCount = 2;
                     }
                     else if (RunState.Run.totemBottoms.Count == 0)
                     {
-                        num = 1;
+                        topCount = 1;
                     }
                 }
-                num = Mathf.Min(num, list.Count);
-                int num2 = Mathf.Min(3 - num, list2.Count);
-                List<ItemData> list3 = new List<ItemData>();
-                for (int i = 0; i < num; i++)
+                topCount = Mathf.Min(topCount, tribes.Count);
+                int bottomCount = Mathf.Min(3 - topCount, abilities.Count);
+                List<ItemData> tops = new List<ItemData>();
+                for (int i = 0; i < topCount; i++)
                 {
                     TotemTopData totemTopData = new TotemTopData();
                     totemTopData.prerequisites = new TotemTopData.TriggerCardPrerequisites();
-                    totemTopData.prerequisites.tribe = list[SeededRandom.Range(0, list.Count, randomSeed++)];
-                    list.Remove(totemTopData.prerequisites.tribe);
-                    list3.Add(totemTopData);
+                    totemTopData.prerequisites.tribe = tribes[SeededRandom.Range(0, tribes.Count, randomSeed++)];
+                    tribes.Remove(totemTopData.prerequisites.tribe);
+                    tops.Add(totemTopData);
                 }
-                List<ItemData> list4 = new List<ItemData>();
-                while (list4.Count < num2)
+                List<ItemData> bottoms = new List<ItemData>();
+                while (bottoms.Count < bottomCount)
                 {
                     TotemBottomData totemBottomData = new TotemBottomData();
                     totemBottomData.effect = TotemEffect.CardGainAbility;
                     totemBottomData.effectParams = new TotemBottomData.EffectParameters();
-                    if (list2.Count == 0)
+                    if (abilities.Count == 0)
                     {
                         totemBottomData.effectParams.ability = Ability.PreventAttack;
                     }
                     else
                     {
                         int powerLevelRoll = SeededRandom.Range(0, 7, randomSeed++);
-                        List<Ability> list5 = list2.FindAll(delegate (Ability x)
+                        List<Ability> candidates = abilities.FindAll(delegate (Ability x)
                         {
                             return AbilitiesUtil.GetInfo(x).powerLevel <= powerLevelRoll;
                         });
-                        if (list5.Count > 0)
+                        if (candidates.Count > 0)
                         {
-                            totemBottomData.effectParams.ability = list5[SeededRandom.Range(0, list5.Count, randomSeed++)];
-                            list2.Remove(totemBottomData.effectParams.ability);
-                            list4.Add(totemBottomData);
+                            totemBottomData.effectParams.ability = candidates[SeededRandom.Range(0, candidates.Count, randomSeed++)];
+                            abilities.Remove(totemBottomData.effectParams.ability);
+                            bottoms.Add(totemBottomData);
                         }
                     }
                 }
-                __result = TotemsUtil.AlternateTopsAndBottoms(list3, list4);
+                __result = TotemsUtil.AlternateTopsAndBottoms(tops, bottoms);
                 return false;
             }
         }
